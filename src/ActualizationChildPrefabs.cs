@@ -1,0 +1,107 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// In the editor, fills each child slot that carries UpdatePrefab with its prefab, or clears the
+/// slots when isActualizable is off.
+/// </summary>
+public class ActualizationChildPrefabs : MonoBehaviour {
+
+	public bool isActualizable;
+
+	void Start () 
+	{
+	}
+
+	void OnValidate () 
+	{
+		if(!Application.isEditor) return;
+		for(int i=0;i<transform.childCount;i++)
+		{
+			Transform t = transform.GetChild(i);
+			UpdatePrefab c = t.GetComponent<UpdatePrefab>();
+			if(c!=null)
+			{
+				if(isActualizable)
+				{
+					Transform p = c.getPrefab();
+					// Only empty slots are filled, so revalidating never stacks a second copy into
+					// a slot.
+					if(p!=null && t.childCount==0)
+					{
+						genPrefab(t,p);
+					}
+				}
+				else
+				{
+					clearChild(t);
+				}
+			}
+		}
+	}
+
+	void genPrefab (Transform child , Transform prefab) 
+	{
+		Transform localSlot = child;
+
+		// The copy is parented to the slot itself, so it sits one level below the slot, not beside
+		// it.
+		Transform obj = UniGOFunc.Instantiate(prefab, localSlot.position, localSlot.rotation,child) as Transform;
+
+		foreach(UpdatePrefab c in obj.GetComponents<UpdatePrefab>()) {
+			// Strips UpdatePrefab from the copy so the copy is never treated as a slot on a later
+			// pass.
+			Destroy(c);
+		}
+		obj.name = "[U] "+prefab.name+"_"+name;
+		obj.localScale = new Vector2(1.0f,1.0f);
+		obj.SetSiblingIndex(localSlot.GetSiblingIndex());
+
+		RectTransform slotRect = localSlot.GetComponent<RectTransform>();
+		RectTransform parentRect = localSlot.parent.GetComponent<RectTransform>();
+		RectTransform prefabRect = obj.GetComponent<RectTransform>();
+
+		if(slotRect!=null){
+			Rect prefabR = prefabRect.rect;
+			prefabRect.anchorMin 			= slotRect.anchorMin;
+			prefabRect.anchorMax 			= slotRect.anchorMax;
+			// Anchors were just replaced, so the prefab's original width and height are reapplied
+			// against the new anchors.
+			prefabRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal,prefabR.width);
+			prefabRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical,prefabR.height);
+			prefabRect.position = localSlot.position;
+			
+			Vector2 slotPos = slotRect.position;
+			Vector2 slotPivot = slotRect.pivot;
+			Vector2 prefabPivot = prefabRect.pivot;
+
+			// Shifts by the pivot difference scaled by size; pivots 0.5 vs 0, width 100, scale 1
+			// move x by 50.
+			Vector2 delta = prefabPivot-slotPivot;
+			Vector2 localPosOffset = new Vector2(	delta.x*prefabRect.rect.width*prefabRect.localScale.x,
+													delta.y*prefabRect.rect.height* prefabRect.localScale.y);
+
+			prefabRect.localPosition = new Vector2(	prefabRect.localPosition.x+localPosOffset.x,
+													prefabRect.localPosition.y+localPosOffset.y);
+		}
+	}
+
+	void clearChild(Transform t)
+	{
+		for(int a=0;a<t.childCount;a++)
+		{
+			// Destruction is deferred by 0.2 seconds because immediate destruction is not allowed
+			// from inside OnValidate.
+			StartCoroutine( Start(0.2f, t.GetChild(a).gameObject) );
+		}
+	}
+
+	/// <summary>
+	/// Coroutine overload of Start; the parameterless Start stays the Unity message.
+	/// </summary>
+	IEnumerator Start(float second,GameObject obj) 
+	{
+		yield return new WaitForSeconds(second);
+		DestroyImmediate(obj);
+	}
+}
