@@ -216,7 +216,7 @@ public class UniGOFunc {
     public static void showChilds (Transform parent, string[] containObjectNames){
         for(int a=0 ; a<parent.childCount ; a++){
             Transform child = parent.GetChild(a);
-            child.gameObject.SetActive(UniversalFunc.isExist(child.name , containObjectNames));
+            child.gameObject.SetActive(ComponentCallbackFunction.isExist(child.name , containObjectNames));
         }
     }
 
