@@ -50,11 +50,18 @@ public class ActualizationChildPrefabs : MonoBehaviour {
 
 		foreach(UpdatePrefab c in obj.GetComponents<UpdatePrefab>()) {
 			// Strips UpdatePrefab from the copy so the copy is never treated as a slot on a later
-			// pass.
+			// pass. Destroy is refused outside play mode, so there the editor removes it next update.
+#if UNITY_EDITOR
+			if(!Application.isPlaying)
+			{
+				UnityEditor.EditorApplication.delayCall += () => DestroyImmediate(c);
+				continue;
+			}
+#endif
 			Destroy(c);
 		}
 		obj.name = "[U] "+prefab.name+"_"+name;
-		obj.localScale = new Vector2(1.0f,1.0f);
+		obj.localScale = new Vector3(1.0f,1.0f,1.0f);
 		obj.SetSiblingIndex(localSlot.GetSiblingIndex());
 
 		RectTransform slotRect = localSlot.GetComponent<RectTransform>();
@@ -91,7 +98,16 @@ public class ActualizationChildPrefabs : MonoBehaviour {
 		for(int a=0;a<t.childCount;a++)
 		{
 			// Destruction is deferred by 0.2 seconds because immediate destruction is not allowed
-			// from inside OnValidate.
+			// from inside OnValidate. Coroutines only run in play mode, so outside it the editor
+			// destroys the child on its next update.
+#if UNITY_EDITOR
+			GameObject obj = t.GetChild(a).gameObject;
+			if(!Application.isPlaying)
+			{
+				UnityEditor.EditorApplication.delayCall += () => DestroyImmediate(obj);
+				continue;
+			}
+#endif
 			StartCoroutine( Start(0.2f, t.GetChild(a).gameObject) );
 		}
 	}

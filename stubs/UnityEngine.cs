@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine (namespaces UnityEngine, UnityEngine.Events, UnityEngine.UI): not Unity,
-// only a plain replacement of the members that src/ calls, so that the scripts build and run without it.
+// Stand-in for the Unity engine and editor (namespaces UnityEngine, UnityEngine.Events, UnityEngine.UI and
+// UnityEditor): not Unity, only a plain replacement of the members that src/ calls, so that the scripts build
+// and run without it.
 // The host (example/ or a test) builds the scene in code and sends the engine's messages itself.
 using System;
 using System.Collections;
@@ -54,6 +55,8 @@ namespace UnityEngine {
 	public static class Application {
 		// The host plays the editor's part: it is what sends OnValidate.
 		public static bool isEditor = true;
+		// False while the host plays edit mode, where coroutines are not resumed.
+		public static bool isPlaying = true;
 	}
 
 	public static class PlayerPrefs {
@@ -229,8 +232,15 @@ namespace UnityEngine {
 		}
 
 		// The host's call, not the engine's API: lets seconds of game time pass, resuming each coroutine
-		// whose wait is over. A destroyed script's coroutines end.
+		// whose wait is over. A destroyed script's coroutines end. In edit mode it is the editor's next
+		// update instead, which runs and clears EditorApplication.delayCall.
 		public static void passTime(float seconds) {
+			if (!Application.isPlaying) {
+				UnityEditor.EditorApplication.CallbackFunction calls = UnityEditor.EditorApplication.delayCall;
+				UnityEditor.EditorApplication.delayCall = null;
+				calls?.Invoke();
+				return;
+			}
 			foreach (Routine r in routines.ToArray()) {
 				r.wait -= seconds;
 				if (r.owner != null && r.wait > 0) continue;
@@ -430,5 +440,13 @@ namespace UnityEngine.UI {
 	// A click invokes onClick.
 	public class Button : MonoBehaviour {
 		public UnityEngine.Events.UnityEvent onClick = new UnityEngine.Events.UnityEvent();
+	}
+}
+
+namespace UnityEditor {
+
+	public static class EditorApplication {
+		public delegate void CallbackFunction();
+		public static CallbackFunction delayCall;
 	}
 }

@@ -25,6 +25,8 @@ public abstract class SceneTest : IDisposable {
 
 	public void Dispose() {
 		foreach (Object o in Resources.FindObjectsOfTypeAll(typeof(Object))) Object.DestroyImmediate(o);
+		Application.isPlaying = true;
+		UnityEditor.EditorApplication.delayCall = null;
 		MonoBehaviour.passTime(0);
 		OpenIAB.paid = false;
 	}

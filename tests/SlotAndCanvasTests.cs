@@ -45,6 +45,17 @@ public class SlotAndCanvasTests : SceneTest {
 		Assert.Equal(0, slot.childCount);
 	}
 
+	[Fact]
+	public void clearingInEditModeDestroysTheChildrenOnTheEditorsNextUpdate() {
+		ActualizationChildPrefabs panel = panelWithSlot(out Transform slot);
+		make("Old", slot);
+		Application.isPlaying = false;
+		panel.gameObject.SendMessage("OnValidate");
+		Assert.Equal(1, slot.childCount);
+		MonoBehaviour.passTime(0.25f);
+		Assert.Equal(0, slot.childCount);
+	}
+
 	static RectTransform follower(out RectTransform hud) {
 		RectTransform target = make("Player", null, typeof(RectTransform), typeof(CanvasWorldSpaceScaler)).GetComponent<RectTransform>();
 		target.sizeDelta = new Vector2(30, 20);
