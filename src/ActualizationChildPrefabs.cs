@@ -46,7 +46,7 @@ public class ActualizationChildPrefabs : MonoBehaviour {
 
 		// The copy is parented to the slot itself, so it sits one level below the slot, not beside
 		// it.
-		Transform obj = UniGOFunc.Instantiate(prefab, localSlot.position, localSlot.rotation,child) as Transform;
+		Transform obj = UniGOFunc.Instantiate(prefab, localSlot.position, localSlot.rotation,child);
 
 		foreach(UpdatePrefab c in obj.GetComponents<UpdatePrefab>()) {
 			// Strips UpdatePrefab from the copy so the copy is never treated as a slot on a later

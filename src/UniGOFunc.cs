@@ -275,15 +275,15 @@ public class UniGOFunc {
     }
 
     public static GameObject Instantiate(GameObject prefab, Vector3 position, Quaternion rotation) {
-        return GameObject.Instantiate(prefab,position,rotation) as GameObject;
+        return GameObject.Instantiate(prefab,position,rotation);
     }
 
     public static Transform Instantiate(Transform prefab, Vector3 position, Quaternion rotation) {
-        return GameObject.Instantiate(prefab,position,rotation) as Transform;
+        return GameObject.Instantiate(prefab,position,rotation);
     }
 
     public static Transform Instantiate(Transform prefab, Transform parent) {
-        Transform go = GameObject.Instantiate(prefab,parent) as Transform;
+        Transform go = GameObject.Instantiate(prefab,parent);
         // Copies the prefab's local transform and rect offsets and anchors onto the instance,
         // overriding what parenting produced.
         updateSameSize(prefab,go);
@@ -312,13 +312,13 @@ public class UniGOFunc {
     }
 
     public static Transform Instantiate(Transform prefab) {
-        return GameObject.Instantiate(prefab) as Transform;
+        return GameObject.Instantiate(prefab);
     }
     public static Transform Instantiate(Transform prefab, Vector3 position, Quaternion rotation, Transform parent) {
-        return GameObject.Instantiate(prefab, position, rotation, parent) as Transform;
+        return GameObject.Instantiate(prefab, position, rotation, parent);
     }
     public static RectTransform Instantiate(RectTransform prefab, Vector3 position, Quaternion rotation, Transform parent) {
-        return GameObject.Instantiate(prefab, position, rotation, parent) as RectTransform;
+        return GameObject.Instantiate(prefab, position, rotation, parent);
     }
 
 
