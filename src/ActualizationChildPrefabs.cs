@@ -42,11 +42,9 @@ public class ActualizationChildPrefabs : MonoBehaviour {
 
 	void genPrefab (Transform child , Transform prefab) 
 	{
-		Transform localSlot = child;
-
 		// The copy is parented to the slot itself, so it sits one level below the slot, not beside
 		// it.
-		Transform obj = UniGOFunc.Instantiate(prefab, localSlot.position, localSlot.rotation,child);
+		Transform obj = UniGOFunc.Instantiate(prefab, child.position, child.rotation,child);
 
 		foreach(UpdatePrefab c in obj.GetComponents<UpdatePrefab>()) {
 			// Strips UpdatePrefab from the copy so the copy is never treated as a slot on a later
@@ -62,10 +60,9 @@ public class ActualizationChildPrefabs : MonoBehaviour {
 		}
 		obj.name = "[U] "+prefab.name+"_"+name;
 		obj.localScale = new Vector3(1.0f,1.0f,1.0f);
-		obj.SetSiblingIndex(localSlot.GetSiblingIndex());
+		obj.SetSiblingIndex(child.GetSiblingIndex());
 
-		RectTransform slotRect = localSlot.GetComponent<RectTransform>();
-		RectTransform parentRect = localSlot.parent.GetComponent<RectTransform>();
+		RectTransform slotRect = child.GetComponent<RectTransform>();
 		RectTransform prefabRect = obj.GetComponent<RectTransform>();
 
 		if(slotRect!=null){
@@ -76,9 +73,8 @@ public class ActualizationChildPrefabs : MonoBehaviour {
 			// against the new anchors.
 			prefabRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal,prefabR.width);
 			prefabRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical,prefabR.height);
-			prefabRect.position = localSlot.position;
+			prefabRect.position = child.position;
 			
-			Vector2 slotPos = slotRect.position;
 			Vector2 slotPivot = slotRect.pivot;
 			Vector2 prefabPivot = prefabRect.pivot;
 

@@ -37,13 +37,11 @@ public class CanvasWorldSpaceScaler : MonoBehaviour {
 			crr.localScale = cr.localScale;
 		}
 
-		Rect r1 = cr.rect;
-		if(r1.width!=crr.rect.width){
+		if(cr.rect.width!=crr.rect.width){
 			// Size is applied through the current anchors, so non-stretched anchors are assumed.
 			crr.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal,cr.rect.width);
 		}
-		Rect r2 = crr.rect;
-		if(r2.height!=cr.rect.height){
+		if(crr.rect.height!=cr.rect.height){
 			crr.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical,cr.rect.height);
 		}
 		if(!isEqual(crr.position,transform.position)){
