@@ -104,14 +104,14 @@ public class ActualizationChildPrefabs : MonoBehaviour {
 				continue;
 			}
 #endif
-			StartCoroutine( Start(0.2f, t.GetChild(a).gameObject) );
+			StartCoroutine( destroyAfter(0.2f, t.GetChild(a).gameObject) );
 		}
 	}
 
 	/// <summary>
-	/// Coroutine overload of Start; the parameterless Start stays the Unity message.
+	/// Destroys obj once the given seconds have passed.
 	/// </summary>
-	IEnumerator Start(float second,GameObject obj) 
+	IEnumerator destroyAfter(float second,GameObject obj) 
 	{
 		yield return new WaitForSeconds(second);
 		DestroyImmediate(obj);
