@@ -96,15 +96,15 @@ public class ActualizationChildPrefabs : MonoBehaviour {
 			// Destruction is deferred by 0.2 seconds because immediate destruction is not allowed
 			// from inside OnValidate. Coroutines only run in play mode, so outside it the editor
 			// destroys the child on its next update.
-#if UNITY_EDITOR
 			GameObject obj = t.GetChild(a).gameObject;
+#if UNITY_EDITOR
 			if(!Application.isPlaying)
 			{
 				UnityEditor.EditorApplication.delayCall += () => DestroyImmediate(obj);
 				continue;
 			}
 #endif
-			StartCoroutine( destroyAfter(0.2f, t.GetChild(a).gameObject) );
+			StartCoroutine( destroyAfter(0.2f, obj) );
 		}
 	}
 
